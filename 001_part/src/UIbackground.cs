@@ -1,0 +1,32 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public partial class UIbackground : MonoBehaviour
+{
+	public new void Start()
+	{
+		
+	}
+	
+	public new void Update()
+	{
+		
+	}
+	
+	public new void OnGUI()
+	{
+		GUI.depth = -1;
+		
+		GUI.BeginGroup(new Rect(-Screen.width / 2 + 75, Screen.height / 2 - 70, Screen.width, Screen.height));
+		GUI.DrawTexture(new Rect(Screen.width / 2 - 60, Screen.height / 2 - 60, 120, 120), Texture2);
+		GUI.EndGroup();
+		
+		GUI.depth = -1;
+	}
+	
+	public new void Main()
+	{
+		
+	}
+}

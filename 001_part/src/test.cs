@@ -1,0 +1,12 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class test : MonoBehaviour
+{
+	public new void Main()
+	{
+		
+	}
+	
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Hitbox : MonoBehaviour {
+
+	public Rect bounds;
+	public Color color;
+
+	public Hitbox(Rect bounds, Color color) {
+		this.bounds = bounds;
+		this.color = color;
+	}
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

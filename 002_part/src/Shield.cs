@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Shield : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
