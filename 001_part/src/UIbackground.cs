@@ -4,6 +4,8 @@ using System;
 [Serializable]
 public partial class UIbackground : MonoBehaviour
 {
+	public Texture2D Texture2;
+
 	public new void Start()
 	{
 		

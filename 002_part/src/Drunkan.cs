@@ -69,7 +69,7 @@ public class Drunkan : Fighter {
 	protected override void Start() {
 		base.Start();
 
-		string runeSetName = "SpeedSet";
+		string runeSetName = "Speed";
 		if (playerIndex == 0){
 			runeSetName = PlayerPrefs.GetString("ChosenRuneSetP1", runeSetName);
 		}else{
