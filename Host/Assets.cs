@@ -19,6 +19,11 @@ public static class Assets {
 	public static Sprite smashSprite;
 	public static AudioClip menuTheme, levelTheme, levelAmbience, glassSmash;
 
+	// The name of the state Drunkan's animator is in.
+	public static string DrunkanState (Animator animator) {
+		return DrunkanStates.FirstOrDefault(s => animator.GetCurrentAnimatorStateInfo(0).IsName(s));
+	}
+
 	public static Sprite Blank (string name, int width, int height, Vector2 pivot, float pixelsPerUnit = 100f) {
 		Sprite sprite = Sprite.Create(new Texture2D(width, height), new Rect(0, 0, width, height), pivot, pixelsPerUnit);
 		sprite.name = name;

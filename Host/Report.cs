@@ -26,9 +26,8 @@ public static class Report {
 		AudioSource.started.Clear();
 
 		foreach (Fighter f in Object.FindObjectsOfType<Fighter>().OrderBy(f => f.playerIndex)) {
-			Animator anim = f.GetComponent<Animator>();
 			s.AppendFormat("P{0} {1} at {2} facing {3}, HP {4:F1}{5}\n", f.playerIndex + 1,
-				Assets.DrunkanStates.FirstOrDefault(n => anim.GetCurrentAnimatorStateInfo(0).IsName(n)), (Vector2)f.transform.position,
+				Assets.DrunkanState(f.GetComponent<Animator>()), (Vector2)f.transform.position,
 				f.transform.localScale.x > 0 ? "right" : "left", f.currentHP, f.GetComponent<SpriteRenderer>().color == Color.gray ? ", shielded" : "");
 			Line(s, "   runes", f.GetComponentsInChildren<Rune>().Select(r => string.Format("{0} {1} {2:F2}{3}",
 				r.GetName(), r.active ? "active" : "resting", r.GetEnergy(), r.inShield ? " in shield" : "")));

@@ -33,8 +33,7 @@ public static class Play {
 	}
 
 	public static string State (Fighter fighter) {
-		Animator anim = fighter.GetComponent<Animator>();
-		return Assets.DrunkanStates.First(s => anim.GetCurrentAnimatorStateInfo(0).IsName(s));
+		return Assets.DrunkanState(fighter.GetComponent<Animator>());
 	}
 
 	public static Rune[] Runes (Fighter fighter) {

@@ -11,7 +11,7 @@ namespace UnityEngine {
 		internal static int nextOrder;
 		internal static string pendingLevel;
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<Tuple<Type, string, Type>, MethodInfo> methods = new Dictionary<Tuple<Type, string, Type>, MethodInfo>();
 
 		public static int frameCount { get; private set; }
 
@@ -22,7 +22,6 @@ namespace UnityEngine {
 		// Takes an object and its children out of the scene: it is never started, updated, found or unloaded, only cloned.
 		public static GameObject Prefab (GameObject root) {
 			objects.Remove(root);
-			root.inScene = false;
 			foreach (Transform child in root.transform)
 				Prefab(child.gameObject);
 			return root;
@@ -110,7 +109,7 @@ namespace UnityEngine {
 		}
 
 		static MethodInfo Find (Type type, string message, object value) {
-			string key = type.FullName + "." + message + ":" + (value == null ? "" : value.GetType().FullName);
+			Tuple<Type, string, Type> key = Tuple.Create(type, message, value == null ? null : value.GetType());
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found))
 				return found;

@@ -52,7 +52,6 @@ namespace UnityEngine {
 
 	public sealed class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
-		internal bool inScene = true;
 		bool selfActive = true;
 		public string tag = "Untagged";
 		public readonly Transform transform;

@@ -85,24 +85,23 @@ namespace UnityEngine {
 				body.Integrate(dt);
 
 			List<Collider2D> colliders = Engine.Live<Collider2D>();
-			foreach (Collider2D moving in colliders) {
-				Rigidbody2D body = moving.attachedRigidbody;
-				if (moving.isTrigger || body == null)
+			Rigidbody2D[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
+			for (int i = 0; i < colliders.Count; i++) {
+				if (colliders[i].isTrigger || bodies[i] == null)
 					continue;
-				foreach (Collider2D wall in colliders)
-					if (!wall.isTrigger && wall.attachedRigidbody == null)
-						PushOut(moving, wall, body);
+				for (int j = 0; j < colliders.Count; j++)
+					if (!colliders[j].isTrigger && bodies[j] == null)
+						PushOut(colliders[i], colliders[j], bodies[i]);
 			}
 
+			// Bounds after the bodies were pushed out.
+			Bounds[] boxes = colliders.ConvertAll(c => c.bounds).ToArray();
 			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			List<Action> messages = new List<Action>();
 			for (int i = 0; i < colliders.Count; i++) {
-				Rigidbody2D bodyA = colliders[i].attachedRigidbody;
-				Bounds a = colliders[i].bounds;
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D ca = colliders[i], cb = colliders[j];
-					Rigidbody2D bodyB = cb.attachedRigidbody;
-					if ((bodyA == null && bodyB == null) || bodyA == bodyB || !Touch(a, cb.bounds))
+					if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || !Touch(boxes[i], boxes[j]))
 						continue;
 					Tuple<Collider2D, Collider2D> pair = Tuple.Create(ca, cb);
 					now.Add(pair);
