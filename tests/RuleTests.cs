@@ -96,7 +96,8 @@ public class RuleTests {
 		string folder = Path.Combine(Application.dataPath, "Characters", "Odd");
 		Directory.CreateDirectory(Path.Combine(folder, "Odd"));
 		File.WriteAllText(Path.Combine(folder, "Odd", "Odd.hitbox.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n"
-			+ "<hitboxes><box frame=\"0\" color=\"4278255615\" x=\"0\" y=\"0\" width=\"10\" height=\"10\" /></hitboxes>");
+			+ "<hitboxes><box frame=\"0\" color=\"4278255615\" x=\"0\" y=\"0\" width=\"10\" height=\"10\" />"
+			+ "<box frame=\"0\" color=\"4294967040\" x=\"0\" y=\"0\" width=\"10\" height=\"10\" /></hitboxes>");
 		GameObject odd = new GameObject("Odd", typeof(Animator), typeof(SpriteRenderer));
 		new GameObject("CharacterHitboxes").transform.parent = odd.transform;
 		new GameObject("AttackHitboxes").transform.parent = odd.transform;
@@ -115,6 +116,8 @@ public class RuleTests {
 			Directory.Delete(folder, true);
 		}
 		Assert.Contains("Unsupported color FF00FFFF", log.ToString());
+		// Yellow with full alpha is an attack box, as red and green are.
+		Assert.DoesNotContain("Unsupported color FFFFFF00", log.ToString());
 	}
 
 	[Fact]
@@ -180,6 +183,11 @@ public class RuleTests {
 		Play.Level("Master Fight Scene");
 		Rune rune = Play.Runes(Play.Fighter(0))[1];
 		SpriteRenderer runeBase = rune.transform.FindChild("RuneBase(Clone)").GetComponent<SpriteRenderer>();
+		// The glow is made again only when the energy changes.
+		SpriteRenderer glow = rune.transform.FindChild("RuneGlow(Clone)").GetComponent<SpriteRenderer>();
+		Sprite fullGlow = glow.sprite;
+		Play.Run("");
+		Assert.Same(fullGlow, glow.sprite);
 		// As HitboxCollisionDetector hits it; the second hit comes while it is invulnerable.
 		rune.SendMessage("TakeDamage", Red);
 		rune.SendMessage("TakeDamage", Red);
@@ -205,6 +213,9 @@ public class RuleTests {
 		Play.Run("Comma", "60");
 		Assert.False(rune.active);
 		Assert.InRange(rune.GetEnergy(), energy + .04f, energy + .06f);
+		// It recovers up to full energy and no further.
+		Play.Run("1300");
+		Assert.Equal(1f, rune.GetEnergy());
 	}
 
 	[Fact]

@@ -15,6 +15,8 @@ public class CameraShake : MonoBehaviour {
 		if (shake_intensity > 0) {
 			transform.position = originPosition + Random.insideUnitSphere * shake_intensity;
 			shake_intensity -= shake_decay;
+			if (shake_intensity <= 0)
+				transform.position = originPosition;
 		}	
 	}
 

@@ -25,7 +25,7 @@ public class HitCounts : MonoBehaviour {
 			} else {
 				sizecount=50;
 			}
-			countdown=countdown-0.0166666666f;//there are 60 fram per second so 1/60
+			countdown=countdown-Time.deltaTime;
 		}else{
 			countdown=0;
 			hitcount=0;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Hitbox : MonoBehaviour {
+public class Hitbox {
 
 	public Rect bounds;
 	public Color color;

@@ -179,7 +179,7 @@ public class HitboxController : MonoBehaviour
 					}
 					
 				}
-				else if(color.Equals ("FFFF00"))
+				else if(color.Equals ("FFFF00") || color.Equals ("FFFFFF00"))
 				{
 					if (attackHitboxes.ContainsKey (key)) 
 					{

@@ -98,7 +98,7 @@ public class TimedKey : Key{ //input within a timeframe, for fast inputs ;D
 	
 	public override bool CheckKeyHeld(int playerIndex){
 		foreach(Key key in keys){
-			if(!key.CheckKey(playerIndex))
+			if(!key.CheckKeyHeld(playerIndex))
 				return false;
 		}
 		return true;

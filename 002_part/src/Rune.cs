@@ -90,6 +90,7 @@ public abstract class Rune : MonoBehaviour {
 		}
 
 		myDamageText = (GameObject) Instantiate(damageText);
+		textTimer = 0;
 		myDamageText.transform.position = gameObject.transform.position;
 		myDamageText.GetComponent<TextMesh> ().text = "- " + name;
 		myDamageText.GetComponent<TextMesh> ().color = activeColor;
@@ -120,9 +121,8 @@ public abstract class Rune : MonoBehaviour {
 	public void SetTint (Color32 tint){
 		if (myRune != null) {
 			myRune.GetComponent<SpriteRenderer> ().color = tint;
-		} else {
-			this.activeTint = tint;
 		}
+		this.activeTint = tint;
 
 		float fraction = .55f;
 		inactiveTint = new Color(activeTint.r * fraction, activeTint.g * fraction, activeTint.b * fraction, activeTint.a);
@@ -137,13 +137,13 @@ public abstract class Rune : MonoBehaviour {
 
 		Sprite s = myGlow.GetComponent<SpriteRenderer>().sprite;
 
-		Sprite newGlowSprite = new Sprite();
-
-
 		Rect newRect = new Rect(0,0,(float)s.texture.width,s.texture.height * this.energy);
 
-		newGlowSprite = Sprite.Create(s.texture, newRect, new Vector2(0.5f,0));
-		myGlow.GetComponent<SpriteRenderer> ().sprite = newGlowSprite;
+		if (newRect != s.rect) {
+			Sprite newGlowSprite = Sprite.Create(s.texture, newRect, new Vector2(0.5f,0));
+			myGlow.GetComponent<SpriteRenderer> ().sprite = newGlowSprite;
+			Destroy(s);
+		}
 
 		Color c = currentColor;
 		if (!active) {
@@ -180,7 +180,7 @@ public abstract class Rune : MonoBehaviour {
 	}
 
 	private void RecoverEnergy(){
-		this.energy += (this.energyRecovery * Time.deltaTime);
+		this.energy = Mathf.Clamp (this.energy + (this.energyRecovery * Time.deltaTime), 0f, 1f);
 	}
 
 	private void CheckActivity(){

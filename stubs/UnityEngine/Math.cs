@@ -176,6 +176,13 @@ namespace UnityEngine {
 			this.width = width;
 			this.height = height;
 		}
+
+		public static bool operator == (Rect a, Rect b) {
+			return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
+		}
+		public static bool operator != (Rect a, Rect b) { return !(a == b); }
+		public override bool Equals (object o) { return o is Rect && this == (Rect)o; }
+		public override int GetHashCode () { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ width.GetHashCode() >> 2 ^ height.GetHashCode() << 4; }
 	}
 
 	public struct Bounds {
