@@ -55,7 +55,7 @@ public class Session {
 		try {
 			key = Input.ParseKey(word);
 		}
-		catch (ArgumentException) {
+		catch (Exception e) when (e is ArgumentException || e is OverflowException) {
 			return false;
 		}
 		return Enum.IsDefined(typeof(KeyCode), key) && (word.Length == 1 || char.IsLetter(word[0]));
@@ -68,8 +68,11 @@ public class Session {
 		int index = m.Success ? int.Parse(m.Groups[1].Value) : 0;
 		if (field != null && field.FieldType == typeof(InputControl) && !m.Groups[3].Success)
 			return () => ((InputControl)field.GetValue(Device(index))).SetState(true);
-		if (field != null && field.FieldType == typeof(TwoAxisInputControl) && m.Groups[3].Success) {
-			Vector2 v = new Vector2(float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture));
+		float x, y;
+		if (field != null && field.FieldType == typeof(TwoAxisInputControl) && m.Groups[3].Success
+			&& float.TryParse(m.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			&& float.TryParse(m.Groups[4].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+			Vector2 v = new Vector2(x, y);
 			return () => ((TwoAxisInputControl)field.GetValue(Device(index))).Vector = v;
 		}
 		return null;

@@ -257,5 +257,9 @@ public class JobTests {
 		Assert.Equal(Vector2.up, booze.movementVector);
 		Play.Run("60", "pad1:Action2");
 		Assert.Equal("DashForward", Play.State(Play.Fighter(1)));
+
+		// A mistyped tilt or frame count is skipped.
+		Assert.False(new Session().Run("pad0:Direction=1.2.3,0"));
+		Assert.False(new Session().Run("99999999999"));
 	}
 }
