@@ -142,7 +142,8 @@ public abstract class Rune : MonoBehaviour {
 		if (newRect != s.rect) {
 			Sprite newGlowSprite = Sprite.Create(s.texture, newRect, new Vector2(0.5f,0));
 			myGlow.GetComponent<SpriteRenderer> ().sprite = newGlowSprite;
-			Destroy(s);
+			if (s != runeGlow.GetComponent<SpriteRenderer>().sprite)
+				Destroy(s);
 		}
 
 		Color c = currentColor;
