@@ -134,16 +134,16 @@ public class HitboxController : MonoBehaviour
 			foreach(XmlNode node in pathNode.ChildNodes)
 			{
                 //the color of the hitbox.
-                long baka = long.Parse (node.Attributes.GetNamedItem ("color").Value);
+                long colorValue = long.Parse (node.Attributes.GetNamedItem ("color").Value);
 
                 //converts it into hex. We need it in numeral form.
-                string color = baka.ToString("X");
+                string color = colorValue.ToString("X");
 
                 //the prefix of the key :D
                 string prefix = animationNames[animIndex] + "_";
 
                 //the actual key :D
-                string key = characterName + "/" + animationNames[animIndex] + "/" + prefix + node.Attributes.GetNamedItem ("frame").Value.ToString();
+                string key = characterName + "/" + animationNames[animIndex] + "/" + prefix + node.Attributes.GetNamedItem ("frame").Value;
 
 
 				/* A massive set of if..else statements building the dictionaries. 
