@@ -104,14 +104,14 @@ public abstract class Rune : MonoBehaviour {
 		myRune.transform.position = gameObject.transform.position;
 		myGlow.transform.parent = gameObject.transform;
 
-		Sprite mySprite = myGlow.GetComponent<SpriteRenderer>().sprite;
+		Sprite glowSprite = myGlow.GetComponent<SpriteRenderer>().sprite;
 
-		myGlow.GetComponent<SpriteRenderer> ().sprite = Sprite.Create(mySprite.texture, mySprite.rect, new Vector2(0.5f, 0f));
+		myGlow.GetComponent<SpriteRenderer> ().sprite = Sprite.Create(glowSprite.texture, glowSprite.rect, new Vector2(0.5f, 0f));
 
-		Sprite mySprite2 = myRune.GetComponent<SpriteRenderer> ().sprite;
-		Vector2 mySlightSize = new Vector2 (mySprite2.bounds.extents.x, mySprite2.bounds.extents.y);
+		Sprite runeSprite = myRune.GetComponent<SpriteRenderer> ().sprite;
+		Vector2 runeExtents = new Vector2 (runeSprite.bounds.extents.x, runeSprite.bounds.extents.y);
 
-		Vector2 position = (new Vector2(myRune.transform.position.x, myRune.transform.position.y - mySlightSize.y));
+		Vector2 position = (new Vector2(myRune.transform.position.x, myRune.transform.position.y - runeExtents.y));
 		myGlow.transform.position = position;
 
 		myGlow.GetComponent<SpriteRenderer> ().color = activeColor;
@@ -137,7 +137,7 @@ public abstract class Rune : MonoBehaviour {
 
 		Sprite s = myGlow.GetComponent<SpriteRenderer>().sprite;
 
-		Rect newRect = new Rect(0,0,(float)s.texture.width,s.texture.height * this.energy);
+		Rect newRect = new Rect(0,0,s.texture.width,s.texture.height * this.energy);
 
 		if (newRect != s.rect) {
 			Sprite newGlowSprite = Sprite.Create(s.texture, newRect, new Vector2(0.5f,0));
