@@ -167,14 +167,14 @@ public abstract class Fighter : InputController
 			return 0;
 		}
 		Rune[] runes = runeSet.GetRunes();
-		bool shielded = true;
-		bool checkTraits = true;
+		bool allActive = true;
+		bool allInShield = true;
 		foreach (Rune rune in runes)
 		{
-			shielded = shielded && rune.active;
-			checkTraits = checkTraits && rune.inShield;
+			allActive = allActive && rune.active;
+			allInShield = allInShield && rune.inShield;
 		}
-		if (shielded && checkTraits)	// No damage taken
+		if (allActive && allInShield)	// No damage taken
 		{
 			return 1;
 		}
