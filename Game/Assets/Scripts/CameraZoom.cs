@@ -46,8 +46,6 @@ public class CameraZoom : MonoBehaviour {
 			float percent = (distance - MIN_DIST) / (MAX_DIST - MIN_DIST);
 			cam.orthographicSize = MIN_SIZE + (percent * (MAX_SIZE - MIN_SIZE));
 			newCamY = MIN_Y + (percent * (MAX_Y - MIN_Y));
-			float aspectRatio = cam.orthographicSize / MAX_SIZE; //used to determine border sizes
-			float adjustedBounds = aspectRatio * MAX_X;
 
 			float leftMost = Mathf.Min(player1.position.x, player2.position.x);
 			float rightMost = Mathf.Max(player1.position.x, player2.position.x);

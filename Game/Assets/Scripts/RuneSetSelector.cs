@@ -56,8 +56,6 @@ public class RuneSetSelector : MonoBehaviour
 
     void LateUpdate()
     { 
-        Vector3 origPos = runeSets[currentRuneSet].transform.position;
-        
         runeSets[currentRuneSet].transform.localPosition = new Vector3(0f, 2.5f, 0f);
     }
 
