@@ -2,21 +2,21 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public partial class UIbackground : MonoBehaviour
+public class UIbackground : MonoBehaviour
 {
 	public Texture2D Texture2;
 
-	public new void Start()
+	public void Start()
 	{
 		
 	}
 	
-	public new void Update()
+	public void Update()
 	{
 		
 	}
 	
-	public new void OnGUI()
+	public void OnGUI()
 	{
 		GUI.depth = -1;
 		
@@ -27,7 +27,7 @@ public partial class UIbackground : MonoBehaviour
 		GUI.depth = -1;
 	}
 	
-	public new void Main()
+	public void Main()
 	{
 		
 	}

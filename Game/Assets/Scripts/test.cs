@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public class test : MonoBehaviour
 {
-	public new void Main()
+	public void Main()
 	{
 		
 	}
