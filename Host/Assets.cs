@@ -24,7 +24,7 @@ public static class Assets {
 		return DrunkanStates.FirstOrDefault(s => animator.GetCurrentAnimatorStateInfo(0).IsName(s));
 	}
 
-	public static Sprite Blank (string name, int width, int height, Vector2 pivot, float pixelsPerUnit = 100f) {
+	public static Sprite Blank (string name, int width, int height, Vector2 pivot, float pixelsPerUnit = PixelsToUnits) {
 		Sprite sprite = Sprite.Create(new Texture2D(width, height), new Rect(0, 0, width, height), pivot, pixelsPerUnit);
 		sprite.name = name;
 		return sprite;
@@ -38,7 +38,7 @@ public static class Assets {
 		return Engine.Prefab(new GameObject(name, components));
 	}
 
-	static GameObject WithSprite (GameObject o, int width, int height, float pixelsPerUnit = 100f) {
+	static GameObject WithSprite (GameObject o, int width, int height, float pixelsPerUnit = PixelsToUnits) {
 		o.AddComponent<SpriteRenderer>().sprite = Blank(o.name, width, height, new Vector2(.5f, .5f), pixelsPerUnit);
 		return o;
 	}
@@ -101,9 +101,9 @@ public static class Assets {
 		root.AddComponent<BoxCollider2D>().size = size;
 		GameObject art = new GameObject(name + "Art");
 		art.transform.parent = root.transform;
-		WithSprite(art, (int)(size.x * 100), (int)(size.y * 100));
+		WithSprite(art, (int)(size.x * PixelsToUnits), (int)(size.y * PixelsToUnits));
 		Animator animator = art.AddComponent<Animator>();
-		animator.AddState(state, Frames(state, 4, (int)(size.x * 100), (int)(size.y * 100), new Vector2(.5f, .5f)), 12f, loop, "Trash");
+		animator.AddState(state, Frames(state, 4, (int)(size.x * PixelsToUnits), (int)(size.y * PixelsToUnits), new Vector2(.5f, .5f)), 12f, loop, "Trash");
 		animator.AddState("Trash", Frames("Trash", 1, 1, 1, new Vector2(.5f, .5f)), 12f, true);
 		return Engine.Prefab(root);
 	}
