@@ -142,8 +142,7 @@ public abstract class Rune : MonoBehaviour {
 		if (newRect != s.rect) {
 			Sprite newGlowSprite = Sprite.Create(s.texture, newRect, new Vector2(0.5f,0));
 			myGlow.GetComponent<SpriteRenderer> ().sprite = newGlowSprite;
-			if (s != runeGlow.GetComponent<SpriteRenderer>().sprite)
-				Destroy(s);
+			Destroy(s);
 		}
 
 		Color c = currentColor;
